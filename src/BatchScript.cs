@@ -44,6 +44,7 @@ public class BatchScript : MonoBehaviour
 
 		// Setting the notification callback
 	    BatchPlugin.Unlock.RedeemAutomaticOffer += BatchRedeemAutomaticOffer;
+	    BatchPlugin.Unlock.RedeemCodeFailed += BatchRedeemCodeFailed;
 	    // Restore() only shows the waiting panel, and these events then replace it with a result.
 	    BatchPlugin.Unlock.RestoreSuccess += BatchRestoreSuccess;
 	    BatchPlugin.Unlock.RestoreFailed += BatchRestoreFailed;
