@@ -56,7 +56,7 @@ namespace UnityEngine
 			GameObject copy = Copy((GameObject)(Object)original, null, copies);
 			foreach (KeyValuePair<object, object> pair in copies.ToList())
 			{
-				if (pair.Key is Component)
+				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, copies);
 			}
 			Host.Wake(copy);
@@ -171,6 +171,14 @@ namespace UnityEngine
 		{
 			if (!Host.Send(this, methodName))
 				Console.WriteLine("SendMessage " + methodName + " has no receiver on " + name);
+		}
+
+		/// <summary>
+		/// The first active object in the scene of that name.
+		/// </summary>
+		public static GameObject Find(string name)
+		{
+			return Host.all.FirstOrDefault(g => g.name == name && g.inScene && !g.destroyed && g.activeInHierarchy);
 		}
 
 		/// <summary>
