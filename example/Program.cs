@@ -297,7 +297,7 @@ public static class Scene
 	public static string Show()
 	{
 		Init init = GameObject.FindGameObjectWithTag("init").GetComponent<Init>();
-		string[] screens = { "logo", "menu", "credits", "Back", "moreButtons", "cube", "Pause", "pauseMenu", "gover", "scoreWind", "popup", "finger", "blink", "tut" };
+		string[] screens = { "logo", "menu", "credits", "Back", "moreButtons", "cube", "Pause", "pauseMenu", "gover", "scoreWind", "popup", "finger", "blink", "tut", "redeem", "redeem_yes", "redeem_no", "restore", "restore_yes", "restore_no" };
 		List<string> lines = new List<string>();
 		lines.Add("on the screen: " + string.Join(" ", screens.Where(s => GameObject.Find(s) != null)));
 		lines.Add(string.Format(CultureInfo.InvariantCulture, "score {0}, cube yaw {1:F1}", ShownScore(init.scores[0]), init.cube.transform.eulerAngles.y));

@@ -55,6 +55,16 @@ public abstract class Game
 	}
 
 	/// <summary>
+	/// The triangle on the board meets the cube where no side faces it (cube yaw 0, all slots
+	/// empty), and the game-over screen comes up.
+	/// </summary>
+	protected void GameOver()
+	{
+		Triangles().Single().transform.position = new Vector3(0, 1, 3);
+		Scene.Wait(2);
+	}
+
+	/// <summary>
 	/// A new triangle from Init, moved to this yaw and distance from the cube, facing outwards.
 	/// </summary>
 	protected GameObject Triangle(float yaw, float distance)

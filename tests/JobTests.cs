@@ -192,9 +192,8 @@ public class JobTests : Game
 	{
 		Launch(true);
 		Play();
-		Triangles()[0].transform.position = new Vector3(0, 1, 3);
 		init.score = 7;
-		Scene.Wait(2);
+		GameOver();
 		Assert.True(init.gover.activeSelf);
 		foreach (string from in new[] { "gover", "pauseMenu" })
 		{
