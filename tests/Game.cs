@@ -61,6 +61,7 @@ public abstract class Game
 	protected void GameOver()
 	{
 		Triangles().Single().transform.position = new Vector3(0, 1, 3);
+		Triangles().Single().transform.rotation = Quaternion.identity;
 		Scene.Wait(2);
 	}
 

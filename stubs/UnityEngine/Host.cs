@@ -61,6 +61,7 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			levelToLoad = -1;
 			Time.timeScale = 1;
+			Random.Seed();
 			Load(index);
 		}
 

@@ -148,7 +148,9 @@ namespace UnityEngine
 	/// </summary>
 	public static class Random
 	{
-		static System.Random random = new System.Random(7);
+		static System.Random random;
+
+		internal static void Seed() { random = new System.Random(7); }
 
 		/// <summary>
 		/// An int from min up to, but not including, max.
