@@ -379,7 +379,7 @@ public class JobTests : Game
 		Assert.Equal(5, new Resource("coins", "pack", 5).Quantity);
 		Assert.True(new Feature("f", null, "", 0).HasValue());
 		Assert.False(new Feature("f", null, null, 3600).HasValue());
-		Assert.True(new Feature("f", null, null, -1).IsLifetime());
+		Assert.True(new Feature("f", null, null, 0).IsLifetime());
 		Assert.False(new Feature("f", null, null, 3600).IsLifetime());
 		Assert.False(new CodeErrorInfo(CodeErrorInfoType.UnknownCode).HasMissingApplications());
 		Assert.False(new CodeErrorInfo(CodeErrorInfoType.UnknownCode, new System.Collections.Generic.List<Batch.Application>()).HasMissingApplications());

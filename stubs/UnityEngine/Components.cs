@@ -66,10 +66,9 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 
 		/// <summary>
-		/// Plays its clip until stopped; no sound is made.
+		/// Plays its clip; no sound is made.
 		/// </summary>
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	/// <summary>

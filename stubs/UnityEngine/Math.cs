@@ -39,8 +39,6 @@ namespace UnityEngine
 				return target;
 			return current + way / left * maxDistanceDelta;
 		}
-
-		public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -126,8 +124,6 @@ namespace UnityEngine
 		public byte r, g, b, a;
 
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public override string ToString() { return string.Format("#{0:X2}{1:X2}{2:X2}", r, g, b); }
 	}
 
 	public static class Mathf
