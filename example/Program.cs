@@ -189,7 +189,7 @@ public static class Scene
 		Button<FacebookButton>("Facebook", init.credits);
 		Button<MoreGamesButton>("MoreGames", init.credits);
 		init.back = Button<Back>("Back", null).gameObject;
-		init.moreButtons = Make("moreButtons", null);
+		init.moreButtons = Make("moreButtons", init.logo);
 		Button<BatchRedeem>("Redeem", init.moreButtons);
 		Button<BatchRestore>("Restore", init.moreButtons);
 

@@ -24,6 +24,7 @@ public class Resume : MonoBehaviour
 			GameObject.FindGameObjectWithTag("init").GetComponent<Init>().paused = false;
 			GameObject.FindGameObjectWithTag("init").GetComponent<Init>().pauseMenu.SetActive(false);
 			GameObject.FindGameObjectWithTag("init").GetComponent<Init>().pause.SetActive(true);
+			GameObject.FindGameObjectWithTag("init").GetComponent<Init>().finger.SetActive(true);
 			GameObject.FindGameObjectWithTag("init").GetComponent<Init>().cube.GetComponent<RotateCube>().enabled = true;
 			foreach(GameObject cols in GameObject.FindGameObjectsWithTag("trCont")){
 				cols.transform.GetChild(0).GetComponent<collision>().enabled = true;

@@ -182,7 +182,7 @@ public class JobTests : Game
 		Assert.True(Scene.Tap("Resume"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(init.pauseMenu.activeSelf || init.paused);
-		Assert.True(init.pause.activeSelf && init.cube.GetComponent<RotateCube>().enabled);
+		Assert.True(init.pause.activeSelf && init.finger.activeSelf && init.cube.GetComponent<RotateCube>().enabled);
 		Scene.Wait(0.5f);
 		Assert.NotEqual(at, triangle.transform.position);
 	}
@@ -245,6 +245,9 @@ public class JobTests : Game
 		Assert.True(init.menu.activeSelf && init.logo.activeSelf && init.moreButtons.activeSelf);
 		Assert.False(init.credits.activeSelf || init.back.activeSelf);
 		Assert.True(Logged("Social") && Logged("Back"));
+		Scene.Tap("Play");
+		Scene.Wait(0.6f);
+		Assert.Null(GameObject.Find("Redeem"));
 	}
 
 	[Fact]
