@@ -103,7 +103,7 @@ public class collision : MonoBehaviour
 						// Only triangles within 100 units get a link line. When several qualify,
 						// the last one in the Find order wins, because each overwrites both
 						// points.
-						if (obj.transform != transform && Vector3.Distance (obj.transform.position, transform.position) < 100) {
+						if (obj.transform != transform.parent && Vector3.Distance (obj.transform.position, transform.position) < 100) {
 								transform.parent.GetChild (3).GetComponent<LineRenderer> ().SetPosition (0, new Vector3 (obj.transform.localPosition.x, -2, obj.transform.localPosition.z));
 								transform.parent.GetChild (3).GetComponent<LineRenderer> ().SetPosition (1, new Vector3 (transform.parent.transform.localPosition.x, -2, transform.parent.transform.localPosition.z));
 						}

@@ -61,6 +61,14 @@ public class JobTests : Game
 		Assert.Equal(45, init.cube.transform.eulerAngles.y, 1);
 		Assert.Equal(45, init.backcube.transform.eulerAngles.y, 1);
 		Assert.Equal((Color32)Color.white, Tint(mesh));
+		Triangle(225, 8);
+		Scene.Wait(0.1f);
+		foreach (GameObject triangle in Triangles())
+		{
+			Vector3 neighbour = Triangles().Single(t => t != triangle).transform.localPosition;
+			Vector3 link = triangle.transform.GetChild(3).GetComponent<LineRenderer>().start;
+			Assert.True(Vector3.Distance(link, new Vector3(neighbour.x, -2, neighbour.z)) < 0.5f);
+		}
 	}
 
 	[Fact]

@@ -42,11 +42,19 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Draws nothing.
+	/// Draws nothing; keeps the two points it was given so that a test can read them.
 	/// </summary>
 	public class LineRenderer : Renderer
 	{
-		public void SetPosition(int index, Vector3 position) { }
+		public Vector3 start, end;
+
+		public void SetPosition(int index, Vector3 position)
+		{
+			if (index == 0)
+				start = position;
+			else
+				end = position;
+		}
 	}
 
 	public class GUITexture : Behaviour
