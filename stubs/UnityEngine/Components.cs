@@ -42,18 +42,16 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Draws nothing; keeps the two points it was given so that a test can read them.
+	/// Draws nothing; keeps the line's first point so that a test can read where it starts.
 	/// </summary>
 	public class LineRenderer : Renderer
 	{
-		public Vector3 start, end;
+		public Vector3 start;
 
 		public void SetPosition(int index, Vector3 position)
 		{
 			if (index == 0)
 				start = position;
-			else
-				end = position;
 		}
 	}
 
