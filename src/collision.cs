@@ -49,15 +49,15 @@ public class collision : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{
-				// thistri counts the sides that do not face the triangle. It is reset to 0 on a
+				// notFacing counts the sides that do not face the triangle. It is reset to 0 on a
 				// match, and the loop breaks, so it reaches 4 only when none of the four sides
 				// lines up.
-				int thistri = 0;
+				int notFacing = 0;
 				for (int i = 0; i < 4; i++) {
 						// Side angles are the cube's yaw plus 45 plus a multiple of 90. With a yaw
 						// of 300 and i = 2, that is 525, which convertAngle turns into 165.
-						if (getCubeAndTriangle (convertAngle (cube.transform.eulerAngles.y + 45 + i * 90))) {
-								thistri = 0;
+						if (facesTriangle (convertAngle (cube.transform.eulerAngles.y + 45 + i * 90))) {
+								notFacing = 0;
 								// Side index to slot mapping is i 0 to big2, 1 to big3, 2 to big4,
 								// 3 to big1. OnTriggerEnter uses the same mapping to fill the
 								// slots.
@@ -85,11 +85,11 @@ public class collision : MonoBehaviour
 								}
 								break;
 						} else
-								thistri++;
+								notFacing++;
 				}
 				// No side faces the triangle. This gets the same handling as a facing side with a
 				// filled slot.
-				if (thistri == 4) {
+				if (notFacing == 4) {
 						if (PlayerPrefs.GetInt ("tutorial") == 0) {
 								if (!triggered) {
 										float step = GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().speed * Time.deltaTime;
@@ -142,26 +142,26 @@ public class collision : MonoBehaviour
 								// The triangle hit a filled slot, which is a miss. It costs one
 								// point per filled slot, and all of them are cleared.
 								if (other.gameObject == big1 || other.gameObject == big2 || other.gameObject == big3 || other.gameObject == big4) {
-										int notactive = 0;
+										int filled = 0;
 										if (big1.activeSelf) {
 												big1.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 												backbig1.SetActive (false);
-												notactive++;
+												filled++;
 										}
 										if (big2.activeSelf) {
 												big2.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 												backbig2.SetActive (false);
-												notactive++;
+												filled++;
 										}
 										if (big3.activeSelf) {
 												big3.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 												backbig3.SetActive (false);
-												notactive++;
+												filled++;
 										}
 										if (big4.activeSelf) {
 												big4.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 												backbig4.SetActive (false);
-												notactive++;
+												filled++;
 										}
 										// rollerStep counts misses that broke a combo of 4 or
 										// more. The roller achievement needs at least 2 of them
@@ -182,7 +182,7 @@ public class collision : MonoBehaviour
 										// The penalty equals the number of slots that were filled,
 										// and the score is clamped at 0. For example, a score of 2
 										// with 3 filled slots ends at 0, not -1.
-										GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score -= notactive;
+										GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score -= filled;
 										GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score = Mathf.Max (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score, 0);
 										GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().handleScore (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score);
 				
@@ -205,7 +205,7 @@ public class collision : MonoBehaviour
 										int j = 0;
 										for (int i = 0; i < 4; i++) {
 												j++;
-												if (getCubeAndTriangle (convertAngle (cube.transform.eulerAngles.y + 45 + i * 90))) {
+												if (facesTriangle (convertAngle (cube.transform.eulerAngles.y + 45 + i * 90))) {
 														GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().triangles50++;
 														if (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().triangles50 == 50)
 																Prime31.PlayGameServices.unlockAchievement ("ACHIEVEMENT_ID_TRIANGLES_50", true);
@@ -349,7 +349,7 @@ public class collision : MonoBehaviour
 														GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().restartTriangle (null);
 												}
 										} else if (j == 4) {
-												int notactive = 0;
+												int filled = 0;
 												if (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().combo >= 4)
 														GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().rollerStep++;
 												GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().triangles50 = 0;
@@ -362,24 +362,24 @@ public class collision : MonoBehaviour
 												if (big1.activeSelf) {
 														big1.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 														backbig1.SetActive (false);
-														notactive++;
+														filled++;
 												}
 												if (big2.activeSelf) {
 														big2.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 														backbig2.SetActive (false);
-														notactive++;
+														filled++;
 												}
 												if (big3.activeSelf) {
 														big3.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 														backbig3.SetActive (false);
-														notactive++;
+														filled++;
 												}
 												if (big4.activeSelf) {
 														big4.transform.GetComponent<mirksejimas> ().mirkseti (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().jointCol [Waterfall.whichCol], Color.white);
 														backbig4.SetActive (false);
-														notactive++;
+														filled++;
 												}
-												GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score -= notactive;
+												GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score -= filled;
 												GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score = Mathf.Max (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score, 0);
 												GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().handleScore (GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().score);
 										
@@ -407,23 +407,23 @@ public class collision : MonoBehaviour
 		/// first two branches handle a side and a yaw on opposite sides of the 0/360 seam, but only
 		/// when both are within 15 degrees of it.
 		/// </summary>
-		bool getCubeAndTriangle (float box)
+		bool facesTriangle (float sideAngle)
 		{
 				// Example: a yaw of 355, a side at 5 and paklaida 12 gives 365 within [343, 367],
 				// which is a match.
-				if (triangle.transform.eulerAngles.y >= 345 && box >= 0 && box <= 15) {
-						if (box + 360 >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
-								if (box + 360 <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
+				if (triangle.transform.eulerAngles.y >= 345 && sideAngle >= 0 && sideAngle <= 15) {
+						if (sideAngle + 360 >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
+								if (sideAngle + 360 <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
 										return true;
 						return false;
-				} else if (triangle.transform.eulerAngles.y <= 15 && box >= 345) {
-						if (box >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida + 360)
-								if (box <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida + 360)
+				} else if (triangle.transform.eulerAngles.y <= 15 && sideAngle >= 345) {
+						if (sideAngle >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida + 360)
+								if (sideAngle <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida + 360)
 										return true;
 						return false;
 				} else {
-						if (box >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
-								if (box <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
+						if (sideAngle >= triangle.transform.eulerAngles.y - GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
+								if (sideAngle <= triangle.transform.eulerAngles.y + GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().paklaida)
 										return true;
 						return false;
 				}
