@@ -111,18 +111,16 @@ public class animControl : MonoBehaviour {
 					GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().backcube.transform.GetChild (0).GetChild (0).transform.GetComponent<Renderer> ().enabled = false;
 					GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().scores[0].SetActive (true);
 					GameObject.FindGameObjectWithTag ("init").GetComponent<Init> ().scores[1].SetActive (true);
-					// Every digit gets the first character of "0", so each of the five digit slots
-					// on both score displays is reset to 0.
-					string ScoreNew = "0";
+					// Each of the five digit slots on both score displays is reset to 0.
 					for (int p = 0; p < 2; p++) {
 						// FindGameObjectsWithTag is called afresh for each digit and needs at
 						// least two "scores" objects active; scores[0] and scores[1] are activated
 						// just above so they can be found.
-						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (0).GetComponent<handleScore> ().scoreHandle (int.Parse (ScoreNew [0].ToString ()));
-						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (1).GetComponent<handleScore> ().scoreHandle (int.Parse (ScoreNew [0].ToString ()));
-						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (2).GetComponent<handleScore> ().scoreHandle (int.Parse (ScoreNew [0].ToString ()));
-						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (3).GetComponent<handleScore> ().scoreHandle (int.Parse (ScoreNew [0].ToString ()));
-						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (4).GetComponent<handleScore> ().scoreHandle (int.Parse (ScoreNew [0].ToString ()));
+						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (0).GetComponent<handleScore> ().scoreHandle (0);
+						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (1).GetComponent<handleScore> ().scoreHandle (0);
+						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (2).GetComponent<handleScore> ().scoreHandle (0);
+						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (3).GetComponent<handleScore> ().scoreHandle (0);
+						GameObject.FindGameObjectsWithTag ("scores") [p].transform.GetChild (4).GetComponent<handleScore> ().scoreHandle (0);
 					}
 
 					// Each child of the menu and of gover needs a child 0 with a Renderer.
