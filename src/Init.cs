@@ -308,18 +308,12 @@ public class Init : MonoBehaviour
 	/// 11).
 	/// </summary>
 	Vector2 GetUnitOncircle(float angleDegrees, float radius){
-		float x = 0f;
-		float y = 0f;
-		float rad= 0;
-		
-		rad = angleDegrees * Mathf.PI / 180;
+		float rad = angleDegrees * Mathf.PI / 180;
 
-		x = radius * Mathf.Cos (rad);
-		y = radius * Mathf.Sin (rad);
+		float x = radius * Mathf.Cos (rad);
+		float y = radius * Mathf.Sin (rad);
 
-		Vector2 pos = new Vector2(x,y);
-
-		return pos;
+		return new Vector2(x,y);
 	}
 
 	public void restartTriangle(GameObject trikampis){
