@@ -94,12 +94,6 @@ public class BatchScript : MonoBehaviour
 				            break;
 	            }
 	        }
-	        //iterate over all resources
-	        foreach (Resource resource in offer.Resources)
-	        {
-	            string reference = resource.Reference;
-	            int quantity = resource.Quantity;
-	        }
 	        // Panels are reset before the result is shown, so reversing the order could hide a
 	        // result panel that is a child of Appgratis.
 	        turnOffAll();
@@ -124,7 +118,6 @@ public class BatchScript : MonoBehaviour
 		foreach (Feature feature in features)
 		{
 			string reference = feature.Reference;
-			string value = feature.Value;
 			if(reference == "AD_FREE_MODE"){
 		            
 		            PlayerPrefs.SetInt("ads", 1);

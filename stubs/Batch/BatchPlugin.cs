@@ -97,7 +97,6 @@ namespace Batch
 	public class Offer
 	{
 		public List<Feature> Features { get; } = new List<Feature>();
-		public List<Resource> Resources { get; } = new List<Resource>();
 		public Dictionary<string, string> AdditionalParameters { get; } = new Dictionary<string, string>();
 	}
 
