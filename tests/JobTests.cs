@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each from the player's taps and drags.
+/// One test for each thing the game does, each from the player's taps and drags.
 /// </summary>
 public class JobTests : Game
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules and branches that the jobs rest on, related cases together.
+/// The rules and branches that play rests on, related cases together.
 /// </summary>
 public class RuleTests : Game
 {
